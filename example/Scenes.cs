@@ -82,7 +82,7 @@ public static class Scenes
         game.tankControl_1 = Make("tankControl_1", active: false);
         game.tankControl_2 = Make("tankControl_2", active: false);
         game.Crew = Make("Crew");
-        game.CrewCash = Make("CrewCash");
+        game.CrewCash = Make("CrewCash", active: false);
         game.WaveText = Label("WaveText", active: false).gameObject;
         game.Die_Panel = Make("Die_Panel", active: false);
         game.StageClear_Panel = Make("StageClear_Panel", active: false);
@@ -92,7 +92,7 @@ public static class Scenes
         game.StageMap = Make("StageMap");
         game.clearWindow = Make("clearWindow", active: false);
         game.clearWindowText = Label("clearWindowText", parent: game.clearWindow);
-        game.DiaADButton = Make("DiaADButton");
+        game.DiaADButton = Make("DiaADButton", active: false);
 
         for (int i = 1; i <= 3; i++)
         {

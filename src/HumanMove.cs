@@ -212,9 +212,8 @@ public class HumanMove : MonoBehaviour
 
                 float findZ_disc = Vector2.Distance(gameObject.transform.position, zombiTarget.transform.position);
 
-                // This is the vector pointing away from the zombie, but it is passed as a world
-                // position, not as the survivor's position plus that offset.
-                Vector3 targetPos = gameObject.transform.position - zombiTarget.transform.position;
+                // The survivor's position plus the offset pointing away from the zombie.
+                Vector3 targetPos = gameObject.transform.position + (gameObject.transform.position - zombiTarget.transform.position);
 
                 if (findZ_disc <= 7f)
                 {

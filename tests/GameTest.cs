@@ -15,6 +15,7 @@ public abstract class GameTest
     {
         Environment.SetEnvironmentVariable("LANG", language);
         EngineLoop.Output = lines.Add;
+        UnityEngine.Random.InitState(7);
         Scenes.Start(scene);
     }
 

@@ -125,7 +125,7 @@ public static class Scenes
         TimeAttackEndPanel endPanel = end.AddComponent<TimeAttackEndPanel>();
         endPanel.Dia = Label("Dia", parent: end);
         endPanel.RoadScore = Label("RoadScore", parent: end);
-        endPanel.BestScore = Make("BestScore", parent: end);
+        endPanel.BestScore = Make("BestScore", active: false, parent: end);
         endPanel.Gold = Label("Gold", parent: end);
         endPanel.shop = Make("shop", active: false);
         endPanel.messageWIndows = MessageWindow();

@@ -117,7 +117,7 @@ public class GameTimeAttack : MonoBehaviour
                 WaveText.GetComponent<Text>().text = "타임어택! 전진 터치다운!";
                 break;
             default:
-                DataManager.Instance.ChangeMassage("Time Attack! Advance Touchdown!");
+                WaveText.GetComponent<Text>().text = "Time Attack! Advance Touchdown!";
                 break;
         }
         WaveText.SetActive(true);

@@ -9,12 +9,11 @@ namespace DG.Tweening
         public static void DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.localScale, to = new Vector3(endValue, endValue, endValue);
-            float elapsed = 0f;
-            EngineLoop.AddTicker(dt =>
+            float start = Time.time;
+            EngineLoop.AddTicker(() =>
             {
                 if (target == null) return false;
-                elapsed += dt;
-                float t = elapsed >= duration ? 1f : elapsed / duration;
+                float t = Time.time - start >= duration ? 1f : (Time.time - start) / duration;
                 target.localScale = from + (to - from) * t;
                 if (t < 1f) return true;
                 EngineLoop.Print(target.gameObject.name + " scale " + endValue);

@@ -24,9 +24,10 @@ namespace UnityEngine
         internal static readonly List<Pending> invokes = new List<Pending>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<KeyValuePair<GameObject, float>> removals = new List<KeyValuePair<GameObject, float>>();
-        static readonly List<Func<float, bool>> tickers = new List<Func<float, bool>>();
+        static readonly List<Func<bool>> tickers = new List<Func<bool>>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static int frameCount;
+        static double clock;
         static string sceneToLoad;
 
         /// <summary>While true, objects are being built: no message is sent until EndLoading.</summary>
@@ -43,7 +44,7 @@ namespace UnityEngine
         {
             foreach (GameObject o in objects) Gone(o);
             objects.Clear(); invokes.Clear(); routines.Clear(); removals.Clear(); tickers.Clear(); touching.Clear();
-            Time.time = 0f; Time.timeScale = 1f; sceneToLoad = null;
+            clock = 0; Time.time = 0f; Time.timeScale = 1f; sceneToLoad = null;
         }
 
         /// <summary>Sends Awake and OnEnable to every active behaviour built since Loading was set.</summary>
@@ -60,8 +61,8 @@ namespace UnityEngine
         public static GameObject Find(string name) { return objects.FirstOrDefault(o => o.name == name); }
         public static IEnumerable<GameObject> Objects { get { return objects; } }
 
-        /// <summary>Called each frame with the scaled frame time until it returns false.</summary>
-        public static void AddTicker(Func<float, bool> ticker) { tickers.Add(ticker); }
+        /// <summary>Called each frame until it returns false.</summary>
+        public static void AddTicker(Func<bool> ticker) { tickers.Add(ticker); }
 
         public static void LoadScene(string name) { sceneToLoad = name; }
 
@@ -74,7 +75,8 @@ namespace UnityEngine
         {
             frameCount++;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
+            clock += Time.deltaTime;
+            Time.time = (float)clock;
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)
                 if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
@@ -87,8 +89,8 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToList())
                 if (r.frame < frameCount && r.wake <= Time.time && routines.Contains(r)) Step(r);
-            foreach (Func<float, bool> ticker in tickers.ToList())
-                if (!ticker(Time.deltaTime)) tickers.Remove(ticker);
+            foreach (Func<bool> ticker in tickers.ToList())
+                if (!ticker()) tickers.Remove(ticker);
 
             Physics();
             foreach (MonoBehaviour b in Behaviours()) Send(b, "LateUpdate");

@@ -5,23 +5,23 @@ using UnityEngine;
 public class PolyNavAgent : MonoBehaviour
 {
     public float maxSpeed = 3.5f;
-    public Vector2 primeGoal;
-    public bool hasPath;
+    public Vector2 destination;
+    public bool moving;
 
     public void SetDestination(Vector2 goal)
     {
-        primeGoal = goal;
-        hasPath = true;
+        destination = goal;
+        moving = true;
     }
 
-    public void Stop() { hasPath = false; }
+    public void Stop() { moving = false; }
 
     private void Update()
     {
-        if (!hasPath) return;
-        Vector2 toGoal = primeGoal - (Vector2)transform.position;
+        if (!moving) return;
+        Vector2 toGoal = destination - (Vector2)transform.position;
         float step = maxSpeed * Time.deltaTime;
-        transform.position = toGoal.magnitude <= step ? (Vector3)primeGoal : transform.position + (Vector3)(toGoal.normalized * step);
-        hasPath = toGoal.magnitude > step;
+        transform.position = toGoal.magnitude <= step ? (Vector3)destination : transform.position + (Vector3)(toGoal.normalized * step);
+        moving = toGoal.magnitude > step;
     }
 }

@@ -180,8 +180,17 @@ namespace UnityEngine
     {
         public float pitch = 1f;
         public bool mute;
-        public void Play() { if (!mute) EngineLoop.Print("sound " + gameObject.name); }
-        public void Stop() { }
+        public bool isPlaying;
+        public void Play()
+        {
+            isPlaying = true;
+            if (!mute) EngineLoop.Print("sound " + gameObject.name);
+        }
+        public void Stop()
+        {
+            if (isPlaying && !mute) EngineLoop.Print("sound " + gameObject.name + " stopped");
+            isPlaying = false;
+        }
     }
 
     public class Rigidbody2D : Component

@@ -77,7 +77,7 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             clock += Time.deltaTime;
             Time.time = (float)clock;
-            List<MonoBehaviour> live = Behaviours();
+            List<MonoBehaviour> live = Active<MonoBehaviour>();
             foreach (MonoBehaviour b in live)
                 if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in live) if (Alive(b)) Send(b, "Update");
@@ -93,7 +93,7 @@ namespace UnityEngine
                 if (!ticker()) tickers.Remove(ticker);
 
             Physics();
-            foreach (MonoBehaviour b in Behaviours()) Send(b, "LateUpdate");
+            foreach (MonoBehaviour b in Active<MonoBehaviour>()) Send(b, "LateUpdate");
 
             foreach (var removal in removals.Where(r => r.Value <= Time.time).ToList())
             {
@@ -114,9 +114,10 @@ namespace UnityEngine
 
         static GameObject Root(GameObject o) { return o.transform.parent == null ? o : Root(o.transform.parent.gameObject); }
         static bool Alive(MonoBehaviour b) { return b && b.gameObject.activeInHierarchy; }
-        static List<MonoBehaviour> Behaviours()
+        /// <summary>The components of that kind on active objects, as they stand now.</summary>
+        static List<T> Active<T>()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         }
 
         internal static void Send(Component target, string message, params object[] args)
@@ -167,9 +168,9 @@ namespace UnityEngine
 
         static void Physics()
         {
-            foreach (Rigidbody2D body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
+            foreach (Rigidbody2D body in Active<Rigidbody2D>())
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-            var colliders = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
+            List<Collider2D> colliders = Active<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)

@@ -165,12 +165,11 @@ public class HumanMove : MonoBehaviour
             player = GameObject.FindGameObjectWithTag("Player");
             zombiSet = GameObject.FindGameObjectsWithTag("Zombi");
             BossZombi = GameObject.FindGameObjectsWithTag("BossZombi");
-            // FindGameObjectsWithTag returns an empty array rather than null, so this branch is
-            // taken even when there are no zombies.
-            if (zombiSet.Length != 0 || BossZombi != null)
+            // The nearest zombie is only searched for while a zombie or boss zombie is in the scene.
+            if (zombiSet.Length != 0 || BossZombi.Length != 0)
             {
-                // The search starts from the first target. With no zombies near, the flee check
-                // then measures distance to that target.
+                // The search starts from the first target, so a zombie farther away than it is
+                // not picked.
                 zombiTarget = Target;
                 for (int k = 0; k < BossZombi.Length; k++)
                 {

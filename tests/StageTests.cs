@@ -128,7 +128,7 @@ public class StageTests : GameTest
     public void SurvivorsFleeANearZombieAndFollowThePlayerOtherwise()
     {
         Start("Play");
-        Do("put player 20 -2", "wait 1");
+        Do("put FirstTarget 5 -2", "put player 20 -2", "wait 1");
         Assert.InRange(Find("Human3").transform.position.x, 4f, 18f);
         Do("wait 5");
         Assert.InRange(Vector2.Distance(Find("Human3").transform.position, Find("player").transform.position), 1f, 2.5f);

@@ -47,7 +47,7 @@ public class DataManager : MonoBehaviour
     public Vector2 screenMax = new Vector2(8f, 4f);
 
     // 타임어택
-    public int timeScore;
+    public float timeScore;
     public bool StartTime;
     public bool TimeAttackStart;
     public float TimeAttackRoad;

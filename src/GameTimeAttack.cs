@@ -54,9 +54,8 @@ public class GameTimeAttack : MonoBehaviour
 
         if (DataManager.Instance.StartTime && DataManager.Instance.playerDie == false)
         {
-            // The frame time is converted to milliseconds and cut to an int. At 60 fps, each frame
-            // takes 16 off the count.
-            DataManager.Instance.timeScore -= (int)(Time.deltaTime * 1000);
+            // The frame time is taken off the count in milliseconds.
+            DataManager.Instance.timeScore -= Time.deltaTime * 1000;
             // The count is clamped to 0 and StartTime is cleared, so StageClear runs only once
             // when time is up.
             if (DataManager.Instance.timeScore <= 0)

@@ -9,7 +9,7 @@ public class TimeAttackTests : GameTest
     public void TimeOverKeepsTheBestDistanceAndEndsTheRun()
     {
         Start("PlayTimeAttack");
-        Do("set TimeAttackBestRoad 9", "wait 1.1", "set TimeAttackRoad 12.34", "wait 62");
+        Do("set TimeAttackBestRoad 9", "wait 1.1", "set TimeAttackRoad 12.34", "wait 59.5");
         Assert.InRange(data.timeScore, 1, 1000);
         Assert.DoesNotContain("clearWindowText: Time over.", lines);
         Do("wait 1.5");

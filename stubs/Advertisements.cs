@@ -43,13 +43,8 @@ namespace UnityEngine.Advertisements
 
 public static class GoogleMobileAd
 {
-    private static bool interstitialLoaded;
-
     /// <summary>With no ad network, no interstitial ever arrives.</summary>
-    public static void LoadInterstitialAd() { interstitialLoaded = false; }
+    public static void LoadInterstitialAd() { }
 
-    public static void ShowInterstitialAd()
-    {
-        if (!interstitialLoaded) EngineLoop.Print("ad interstitial not loaded");
-    }
+    public static void ShowInterstitialAd() { EngineLoop.Print("ad interstitial not loaded"); }
 }

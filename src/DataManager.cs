@@ -88,7 +88,7 @@ public class DataManager : MonoBehaviour
     /// Loads the cloud slot when it is further ahead (a higher saveStage) than this device, else
     /// saves this device's progress there.
     /// </summary>
-    public void saveload_Clodud()
+    public void saveload_Cloud()
     {
         string[] cloud = (UM_GameServiceManager.Instance.cloudSlot ?? "0").Split(',');
         if (int.Parse(cloud[0]) > saveStage)

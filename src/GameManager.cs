@@ -74,11 +74,11 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Polls every 0.1 s. Only the player being out with HumanCount at zero ends the loop. The
-    /// other branches only show hints, and aaa keeps the "escape alone" hint to a single showing.
+    /// other branches only show hints, and aloneHintShown keeps the "escape alone" hint to a single showing.
     /// </summary>
     IEnumerator StageClear_Co()
     {
-        bool aaa = false;
+        bool aloneHintShown = false;
         while (true)
         {
             yield return new WaitForSeconds(0.1f);
@@ -98,7 +98,7 @@ public class GameManager : MonoBehaviour
                         break;
                 }
             }
-            if (DataManager.Instance.HumanCount == 0 && DataManager.Instance.playerExit == false && aaa == false)
+            if (DataManager.Instance.HumanCount == 0 && DataManager.Instance.playerExit == false && aloneHintShown == false)
             {
                 switch (Application.systemLanguage)
                 {
@@ -109,7 +109,7 @@ public class GameManager : MonoBehaviour
                         DataManager.Instance.ChangeMassage("There are no survivors left. Escape by yourself!");
                         break;
                 }
-                aaa = true;
+                aloneHintShown = true;
             }
         }
         // The loop has no death check of its own, so a player who dies after leaving still gets no

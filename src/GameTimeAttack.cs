@@ -144,10 +144,10 @@ public class GameTimeAttack : MonoBehaviour
                 clearWindowText.text = "Became an infected zombie.";
                 break;
         }
-        Invoke("ClesrWindowOpen", 0.5f);
+        Invoke("ClearWindowOpen", 0.5f);
     }
 
-    void ClesrWindowOpen()
+    void ClearWindowOpen()
     {
         clearWindow.SetActive(true);
         Invoke("EndPanelOpen", 0.5f);
@@ -176,6 +176,6 @@ public class GameTimeAttack : MonoBehaviour
                 clearWindowText.text = "Time over.";
                 break;
         }
-        Invoke("ClesrWindowOpen", 0.5f);
+        Invoke("ClearWindowOpen", 0.5f);
     }
 }

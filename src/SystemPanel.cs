@@ -385,7 +385,7 @@ public class SystemPanel : MonoBehaviour
     {
         SoundManager.Instance.PlaySound("Click");
         // Save and load are both handled inside DataManager; this button only starts that step.
-        DataManager.Instance.saveload_Clodud();
+        DataManager.Instance.saveload_Cloud();
     }
 
 

@@ -56,7 +56,7 @@ public class HumanMove : MonoBehaviour
 
         // The speech text is a separate object placed in screen space, so it must be destroyed
         // together with the survivor.
-        CommentText = Instantiate(CommentPrepab, transform.position + new Vector3(0f, 0.6f, 0f), Quaternion.Euler(0f, 0f, 0f));
+        CommentText = Instantiate(CommentPrepab, transform.position + new Vector3(0f, 0.6f, 0f), Quaternion.identity);
         StartCoroutine("Comment");
     }
 

@@ -39,7 +39,7 @@ public class TankMove : MonoBehaviour
     {
         if (DataManager.Instance.playerDie == false)
         {
-            if (deltaMove != new Vector2(0, 0))
+            if (deltaMove != Vector2.zero)
             {
                 TankEngineSound.GetComponent<AudioSource>().pitch = 1.1f;
             }
@@ -53,10 +53,9 @@ public class TankMove : MonoBehaviour
             // flag.
             if (DataManager.Instance.controlTemp == true)
             {
-                deltaMove = new Vector2(0, 0);
+                deltaMove = Vector2.zero;
             }
-            var translate = Vector3.zero;
-            translate = new Vector3(deltaMove.x, deltaMove.y, 0f);
+            var translate = new Vector3(deltaMove.x, deltaMove.y, 0f);
             translate *= speed;
             transform.Translate(translate * Time.deltaTime);
             // Ignores small stick deflections under 0.5 on both axes, so a stick near centre does
@@ -116,7 +115,7 @@ public class TankMove : MonoBehaviour
             if (Time.time - time >= Tracking)
 
             {
-                Vector2 direction = (Vector2)shootTarget.transform.position - (Vector2)Big_Gun.transform.position;
+                Vector2 direction = shootTarget.transform.position - Big_Gun.transform.position;
                 float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
                 Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
@@ -160,7 +159,7 @@ public class TankMove : MonoBehaviour
     {
         deltaMove = delta;
 
-        if (deltaMove == new Vector2(0, 0))
+        if (deltaMove == Vector2.zero)
         {
             DataManager.Instance.controlTemp = false;
         }

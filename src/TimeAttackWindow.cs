@@ -23,10 +23,8 @@ public class TimeAttackWindow : MonoBehaviour
 
     private void Start()
     {
-        string gameId = null;
-
         // Always uses the Android id; iosGameId is never read.
-        gameId = androidGameId;
+        string gameId = androidGameId;
 
 
         // Initializes only once per app run, even when this window is opened again.
